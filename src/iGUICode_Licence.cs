@@ -87,7 +87,6 @@ public class iGUICode_Licence : MonoBehaviour {
 	/// state needs.
 	/// </summary>
 	public virtual IEnumerator Start () {
-		var exit = true;
 		AndroidCommons.Init ();
 		PictureGuideOn = false;
 		OkBu . enabled = false;
@@ -97,8 +96,7 @@ public class iGUICode_Licence : MonoBehaviour {
 		TakePicture . enabled = true;
 		Save . enabled = false;
 		CHSelect . enabled = false;
-		// exit is only the constant true, so this is a plain test of Intro.LanguageKor.
-		if (Intro.LanguageKor == exit) {
+		if (Intro.LanguageKor) {
 			BG . image = BgKorImg ;
 			OkBu . image = OkBuImgKor ;
 			ExitBu . image = ExitBuImgKor ;
@@ -156,7 +154,6 @@ public class iGUICode_Licence : MonoBehaviour {
 		}
 	}
 	public virtual void  Update (){
-		var exit = true;
 		// Home or Escape opens the exit panel and freezes time. Both panel buttons set timeScale
 		// back to 1 before they wait, because WaitForSeconds would never finish while it is 0.
 		if (Input.GetKey (KeyCode.Home) || Input.GetKey (KeyCode.Escape)) {
@@ -192,7 +189,7 @@ public class iGUICode_Licence : MonoBehaviour {
 			// The index is wrapped by framesKor.Length but also used on framesEng, so both arrays
 			// need the same length.
 			Guide2 = Guide2 % framesKor.Length;
-			if (Intro.LanguageKor == exit)
+			if (Intro.LanguageKor)
 				Guide . image = framesKor[Guide2];
 			else
 				Guide . image = framesEng[Guide2];			

@@ -26,8 +26,7 @@ public class iGUICode_LicenceSC : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator Start () {
 		
-		var exit = true;
-		if (Intro.LanguageKor == exit) {
+		if (Intro.LanguageKor) {
 			Talk . image = TalkImgKor ;
 			OkButton . image = OkButtonImgKor ;
 			ExitButton . image = ExitButtonImgKor ;
