@@ -162,10 +162,8 @@ public class iGUICode_Licence : MonoBehaviour {
 		}
 		// The camera callback leaves the photo path in PlayerPrefs and raises the ResultOn flag.
 		// The flag is cleared first so the file is loaded only once per photo.
-		var ResultOn = PlayerPrefs.GetInt ("ResultOn");
-		if (ResultOn == 1) {
+		if (PlayerPrefs.GetInt ("ResultOn") == 1) {
 			PlayerPrefs.SetInt ("ResultOn",0);
-			ResultOn = 0;
 			PathImg=PlayerPrefs.GetString ("Result");
 			Img = AndroidCommons.File2Texture (PathImg);
 			TakePicture . image = Img ;
