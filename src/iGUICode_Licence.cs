@@ -115,7 +115,7 @@ public class iGUICode_Licence : MonoBehaviour {
 		// With no quit date set (SmokeStopStart not 1), both branches are skipped and the screen
 		// keeps the defaults set above.
 		if (Intro.SmokeStopStart == 1) {
-			StopDay . label .text = string.Empty+Intro.Start_year+"."+Intro.Start_mon+"."+Intro.Start_day;
+			StopDay . label .text = Intro.Start_year+"."+Intro.Start_mon+"."+Intro.Start_day;
 			if (Intro.LicenceOn == 0) {
 				Dojang . enabled = false;
 				// The keyboard is opened with whatever Names holds at this moment, which is null
@@ -128,7 +128,7 @@ public class iGUICode_Licence : MonoBehaviour {
 				LicenceNum01 = Random.Range (100, 999);
 				LicenceNum02 = Random.Range (10, 99);
 				LicenceNum03 = Random.Range (10000, 99999);
-				LicenceNo . label .text = string.Empty+LicenceNum01+"-"+LicenceNum02+"-"+LicenceNum03;
+				LicenceNo . label .text = LicenceNum01+"-"+LicenceNum02+"-"+LicenceNum03;
 				// The three parts are stored separately so a later screen can rebuild the same
 				// number.
 				PlayerPrefs.SetInt("LicenceNum01",LicenceNum01);
