@@ -171,9 +171,9 @@ public class iGUICode_Licence : MonoBehaviour {
 
 		// Frame index grows with time and wraps at the array length. At 10 fps and 4 frames,
 		// t=2.35 gives 23 % 4 = 3. An empty framesGuide would divide by zero.
-		int PictureGuide2 = (int) (Time.time * framesPerSecond2);
-		PictureGuide2 = PictureGuide2 % framesGuide.Length;
-		PictureGuide . image = framesGuide[PictureGuide2];
+		int PictureGuideFrame = (int) (Time.time * framesPerSecond2);
+		PictureGuideFrame = PictureGuideFrame % framesGuide.Length;
+		PictureGuide . image = framesGuide[PictureGuideFrame];
 
 		// No keyboard exists on later visits, so the name and guide logic below is skipped.
 		if (keyboard == null)
@@ -183,14 +183,14 @@ public class iGUICode_Licence : MonoBehaviour {
 			Names=keyboard.text;
 			InputName . label .text = Names ;
 			Guide . enabled = true;
-			int Guide2 = (int) (Time.time * framesPerSecond);
+			int GuideFrame = (int) (Time.time * framesPerSecond);
 			// The index is wrapped by framesKor.Length but also used on framesEng, so both arrays
 			// need the same length.
-			Guide2 = Guide2 % framesKor.Length;
+			GuideFrame = GuideFrame % framesKor.Length;
 			if (Intro.LanguageKor)
-				Guide . image = framesKor[Guide2];
+				Guide . image = framesKor[GuideFrame];
 			else
-				Guide . image = framesEng[Guide2];			
+				Guide . image = framesEng[GuideFrame];			
 		}
 		if (keyboard.done) {
 			// PictureGuideOn makes sure the picture guide is re-enabled only once after the
