@@ -45,8 +45,7 @@ public class _Zombie2 : MonoBehaviour
 			transform.LookAt(other.transform.position);
 			BarScale = iGUICode_Game.TargetBarDay;
 			SmokePosition = BarScale* 0.031f;
-			float NowTemp = SmokePosition + 2.7f;
-			transform.localPosition=new Vector3(transform.localPosition.x,-0.2f,NowTemp);
+			transform.localPosition=new Vector3(transform.localPosition.x,-0.2f,SmokePosition + 2.7f);
 				
 				if(MoveSideRamdom==0){
 					if(transform.localPosition.x>0.3f){}
